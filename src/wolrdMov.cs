@@ -1,0 +1,90 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class wolrdMov : MonoBehaviour
+{
+	private void Start()
+	{
+		base.Invoke("CrearObstaculo", 1f);
+		base.Invoke("CrearBonus", this.velocBonus);
+	}
+
+	private void Update()
+	{
+		if (!GameOver.muerte)
+		{
+			base.gameObject.transform.Translate(Vector3.left * this.veloc * Time.deltaTime);
+			Rect uvRect = this.fondo.uvRect;
+			uvRect.x += this.velocFondo * Time.deltaTime;
+			this.fondo.uvRect = uvRect;
+		}
+	}
+
+	public void CrearBonus()
+	{
+		if (!GameOver.muerte)
+		{
+			int num = 0;
+			num = UnityEngine.Random.Range(0, 5);
+			Debug.Log(num);
+			Transform transform = this.posiciones[num].transform;
+			float y = transform.position.y;
+			Vector3 position = new Vector3(this.posicionador.transform.position.x, y, this.posicionador.transform.position.z);
+			UnityEngine.Object.Instantiate<GameObject>(this.bonus, position, this.bonus.transform.rotation);
+			base.Invoke("CrearBonus", this.velocBonus);
+		}
+	}
+
+	public void CrearObstaculo()
+	{
+		if (!GameOver.muerte)
+		{
+			int num = 0;
+			float num2 = 0f;
+			int num3 = UnityEngine.Random.Range(0, this.obstaculos.Length);
+			if (this.obstaculos[num3].name.Equals("ObstacAbajo1"))
+			{
+				num = UnityEngine.Random.Range(3, 5);
+			}
+			else if (this.obstaculos[num3].name.Equals("Ghostbullet"))
+			{
+				num = UnityEngine.Random.Range(0, 5);
+			}
+			else if (this.obstaculos[num3].name.Equals("gargolin"))
+			{
+				num = 3;
+				num2 = -1.2f;
+			}
+			else if (this.obstaculos[num3].name.Equals("gargolinPequeño"))
+			{
+				num = UnityEngine.Random.Range(1, 3);
+			}
+			Transform transform = this.posiciones[num].transform;
+			float y = transform.position.y;
+			Vector3 position = new Vector3(this.posicionador.transform.position.x, y + num2, this.posicionador.transform.position.z);
+			UnityEngine.Object.Instantiate<GameObject>(this.obstaculos[num3], position, this.obstaculos[num3].transform.rotation);
+			base.Invoke("CrearObstaculo", this.velocObstac);
+		}
+	}
+
+	public GameObject[] posiciones;
+
+	public GameObject[] obstaculos;
+
+	public GameObject bonus;
+
+	public GameObject posicionador;
+
+	public GameObject miCanvas;
+
+	public float velocObstac;
+
+	public RawImage fondo;
+
+	public float velocFondo;
+
+	public float velocBonus;
+
+	public float veloc = 100f;
+}
