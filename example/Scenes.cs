@@ -131,7 +131,7 @@ public static class Scenes
         var player = Make("Vampire", -4, 0);
         var mov = player.AddComponent<MovBasic>();
         mov.posiciones = lanes;
-        mov.veloc = 4;
+        mov.veloc = 6;
         mov.miAnimator = player.AddComponent<Animator>();
         mov.imagenEco = Make("Echo", -6, 4).AddComponent<Image>();
         mov.vidas = Enumerable.Range(0, 3).Select(i => Make("Life" + i, 4 + i, 4)).ToArray();
