@@ -28,7 +28,7 @@ namespace UnityEngine
         internal static readonly List<Waiting> waiting = new List<Waiting>();
         static readonly List<(GameObject target, float time)> dying = new List<(GameObject, float)>();
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
-        static HashSet<KeyCode> held = new HashSet<KeyCode>(), last = new HashSet<KeyCode>();
+        internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), last = new HashSet<KeyCode>();
         static Action[] builders;
         internal static int frame, scene, next = -1;
         internal static bool quit;
@@ -209,12 +209,9 @@ namespace UnityEngine
                 }
                 else
                 {
-                    Send(script, "OnCollisionEnter2D", new Collision2D { collider = other });
+                    Send(script, "OnCollisionEnter2D", new Collision2D());
                 }
             }
         }
-
-        internal static bool Held(KeyCode key) => held.Contains(key);
-        internal static bool HeldLast(KeyCode key) => last.Contains(key);
     }
 }

@@ -68,7 +68,7 @@ namespace UnityEngine
     [Flags]
     public enum DepthTextureMode
     {
-        None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4
+        None = 0, Depth = 1, DepthNormals = 2
     }
 
     public static class Time
@@ -80,9 +80,9 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static bool GetKey(KeyCode key) => Engine.Held(key);
-        public static bool GetKeyDown(KeyCode key) => Engine.Held(key) && !Engine.HeldLast(key);
-        public static bool GetKeyUp(KeyCode key) => !Engine.Held(key) && Engine.HeldLast(key);
+        public static bool GetKey(KeyCode key) => Engine.held.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => Engine.held.Contains(key) && !Engine.last.Contains(key);
+        public static bool GetKeyUp(KeyCode key) => !Engine.held.Contains(key) && Engine.last.Contains(key);
     }
 
     public static class Mathf
@@ -198,6 +198,5 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        public Collider2D collider;
     }
 }
