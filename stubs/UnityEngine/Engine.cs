@@ -94,14 +94,13 @@ namespace UnityEngine
                 d.target.destroyed = true;
                 dying.Remove(d);
             }
+            foreach (var o in objects.Where(o => next >= 0 && !o.Root.kept))
+            {
+                o.destroyed = true;
+            }
             objects.RemoveAll(o => o.Gone);
             if (next >= 0)
             {
-                foreach (var o in objects.Where(o => !o.Root.kept))
-                {
-                    o.destroyed = true;
-                }
-                objects.RemoveAll(o => o.Gone);
                 Load();
             }
             return !quit;
