@@ -33,6 +33,7 @@ public class CurtainControll : MonoBehaviour
         else
         {
             Destroy(gameObject);
+            return;
         }
 
         colorControl = GetComponent<Image>();
@@ -70,9 +71,9 @@ public class CurtainControll : MonoBehaviour
 
 
 
-        SceneManager.LoadSceneAsync(sceneIndex);
+        yield return SceneManager.LoadSceneAsync(sceneIndex);
 
-        // The fade-out waits until the requested scene is the active one.
+        // The fade-out waits until the requested scene is loaded and is the active one.
         while(SceneManager.GetActiveScene().buildIndex != sceneIndex)
         {
             yield return null;

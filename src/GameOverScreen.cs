@@ -126,11 +126,14 @@ public class GameOverScreen : MonoBehaviour
             //SELECT
             if (Input.GetKeyDown(KeyCode.Return) && count == 0)
             {
+                // Clearing interactive blocks a second selection and freezes the arrow.
+                interactive = false;
                 StartCoroutine(EyeFade());
             }
 
             if (Input.GetKeyDown(KeyCode.Return) && count == 1)
             {
+                interactive = false;
                 CurtainControll.instance.StartCurtain(0);
             }
         }

@@ -150,7 +150,7 @@ public class MovBasic : MonoBehaviour
     public void OnTriggerEnter2D(Collider2D other)
     {
         Debug.Log("Colision");
-        if (other.tag.Equals("obstaculo"))
+        if (other.tag.Equals("obstaculo") && numVidas > 0)
         {
             // Marks the last remaining life icon before the count drops.
             vidas[numVidas - 1].GetComponent<Image>().sprite = vidaPerdida;

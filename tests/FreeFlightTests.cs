@@ -158,18 +158,23 @@ public class FreeFlightTests : Play
     }
 
     [Fact]
-    public void RetryLightsTheEyesWaitsThenReloadsSceneOneAfresh()
+    public void RetryLightsTheEyesOnceWaitsThenReloadsSceneOneAfreshUnderTheCurtain()
     {
         Keys(390);
         Press(KeyCode.Return);
+        Press(KeyCode.Return);
         var glow = Find("EyeGlow").GetComponent<Image>();
+        var curtain = Find("Curtain").GetComponent<Image>();
         Keys(20);
         Assert.Equal(1, glow.color.a);
         Keys(110);
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Assert.Same(glow, Find("EyeGlow").GetComponent<Image>());
-        Keys(40);
+        Keys(23);
         Assert.NotSame(glow, Find("EyeGlow").GetComponent<Image>());
+        Assert.Equal(1, curtain.color.a);
+        Assert.Equal(1, Count("fade done"));
+        Keys(17);
         Assert.Equal(3, Player.stamina);
         Assert.Equal("goodHealth goodHealth goodHealth", Icons);
         Assert.Equal("(-4, 0)", Position("Vampire"));

@@ -30,7 +30,7 @@ namespace UnityEngine
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), last = new HashSet<KeyCode>();
         static Action[] builders;
-        internal static int frame, scene, next = -1;
+        internal static int frame, scene, next = -1, loads;
         internal static bool quit;
 
         /// <summary>The scene builders, in build order.</summary>
@@ -76,7 +76,7 @@ namespace UnityEngine
             Contacts();
             foreach (var w in waiting.ToArray())
             {
-                if (w.frame < frame && w.time <= Time.time && waiting.Remove(w) && !w.owner.Gone)
+                if (w.frame < frame && w.time <= Time.time && (w.routine?.Current as AsyncOperation)?.isDone != false && waiting.Remove(w) && !w.owner.Gone)
                 {
                     if (w.routine != null)
                     {
@@ -130,6 +130,7 @@ namespace UnityEngine
         {
             scene = next;
             next = -1;
+            loads++;
             builders[scene]();
         }
 

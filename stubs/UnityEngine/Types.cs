@@ -116,6 +116,14 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
+    /// <summary>A scene load; a coroutine that yields it resumes once the scene is loaded.</summary>
+    public class AsyncOperation
+    {
+        readonly int loads = Engine.loads;
+
+        public bool isDone => Engine.loads > loads;
+    }
+
     public class RequireComponent : Attribute
     {
         public RequireComponent(Type requiredComponent)

@@ -36,7 +36,11 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         /// <summary>The scene loads at the end of this frame.</summary>
-        public static void LoadSceneAsync(int sceneBuildIndex) => Engine.next = sceneBuildIndex;
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
+        {
+            Engine.next = sceneBuildIndex;
+            return new AsyncOperation();
+        }
 
         public static Scene GetActiveScene() => new Scene { buildIndex = Engine.scene };
     }
