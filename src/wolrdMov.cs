@@ -25,10 +25,10 @@ public class wolrdMov : MonoBehaviour
 	{
 		if (!GameOver.muerte)
 		{
-			int num = 0;
-			num = UnityEngine.Random.Range(0, 5);
-			Debug.Log(num);
-			Transform transform = this.posiciones[num].transform;
+			int carril = 0;
+			carril = UnityEngine.Random.Range(0, 5);
+			Debug.Log(carril);
+			Transform transform = this.posiciones[carril].transform;
 			float y = transform.position.y;
 			Vector3 position = new Vector3(this.posicionador.transform.position.x, y, this.posicionador.transform.position.z);
 			UnityEngine.Object.Instantiate<GameObject>(this.bonus, position, this.bonus.transform.rotation);
@@ -40,30 +40,30 @@ public class wolrdMov : MonoBehaviour
 	{
 		if (!GameOver.muerte)
 		{
-			int num = 0;
-			float num2 = 0f;
-			int num3 = UnityEngine.Random.Range(0, this.obstaculos.Length);
-			if (this.obstaculos[num3].name.Equals("ObstacAbajo1"))
+			int carril = 0;
+			float desplazamientoY = 0f;
+			int obstaculo = UnityEngine.Random.Range(0, this.obstaculos.Length);
+			if (this.obstaculos[obstaculo].name.Equals("ObstacAbajo1"))
 			{
-				num = UnityEngine.Random.Range(3, 5);
+				carril = UnityEngine.Random.Range(3, 5);
 			}
-			else if (this.obstaculos[num3].name.Equals("Ghostbullet"))
+			else if (this.obstaculos[obstaculo].name.Equals("Ghostbullet"))
 			{
-				num = UnityEngine.Random.Range(0, 5);
+				carril = UnityEngine.Random.Range(0, 5);
 			}
-			else if (this.obstaculos[num3].name.Equals("gargolin"))
+			else if (this.obstaculos[obstaculo].name.Equals("gargolin"))
 			{
-				num = 3;
-				num2 = -1.2f;
+				carril = 3;
+				desplazamientoY = -1.2f;
 			}
-			else if (this.obstaculos[num3].name.Equals("gargolinPequeño"))
+			else if (this.obstaculos[obstaculo].name.Equals("gargolinPequeño"))
 			{
-				num = UnityEngine.Random.Range(1, 3);
+				carril = UnityEngine.Random.Range(1, 3);
 			}
-			Transform transform = this.posiciones[num].transform;
+			Transform transform = this.posiciones[carril].transform;
 			float y = transform.position.y;
-			Vector3 position = new Vector3(this.posicionador.transform.position.x, y + num2, this.posicionador.transform.position.z);
-			UnityEngine.Object.Instantiate<GameObject>(this.obstaculos[num3], position, this.obstaculos[num3].transform.rotation);
+			Vector3 position = new Vector3(this.posicionador.transform.position.x, y + desplazamientoY, this.posicionador.transform.position.z);
+			UnityEngine.Object.Instantiate<GameObject>(this.obstaculos[obstaculo], position, this.obstaculos[obstaculo].transform.rotation);
 			base.Invoke("CrearObstaculo", this.velocObstac);
 		}
 	}
