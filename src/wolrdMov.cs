@@ -25,12 +25,9 @@ public class wolrdMov : MonoBehaviour
 	{
 		if (!GameOver.muerte)
 		{
-			int carril = 0;
-			carril = UnityEngine.Random.Range(0, 5);
+			int carril = UnityEngine.Random.Range(0, 5);
 			Debug.Log(carril);
-			Transform transform = this.posiciones[carril].transform;
-			float y = transform.position.y;
-			Vector3 position = new Vector3(this.posicionador.transform.position.x, y, this.posicionador.transform.position.z);
+			Vector3 position = new Vector3(this.posicionador.transform.position.x, this.posiciones[carril].transform.position.y, this.posicionador.transform.position.z);
 			UnityEngine.Object.Instantiate<GameObject>(this.bonus, position, this.bonus.transform.rotation);
 			base.Invoke("CrearBonus", this.velocBonus);
 		}
@@ -60,9 +57,7 @@ public class wolrdMov : MonoBehaviour
 			{
 				carril = UnityEngine.Random.Range(1, 3);
 			}
-			Transform transform = this.posiciones[carril].transform;
-			float y = transform.position.y;
-			Vector3 position = new Vector3(this.posicionador.transform.position.x, y + desplazamientoY, this.posicionador.transform.position.z);
+			Vector3 position = new Vector3(this.posicionador.transform.position.x, this.posiciones[carril].transform.position.y + desplazamientoY, this.posicionador.transform.position.z);
 			UnityEngine.Object.Instantiate<GameObject>(this.obstaculos[obstaculo], position, this.obstaculos[obstaculo].transform.rotation);
 			base.Invoke("CrearObstaculo", this.velocObstac);
 		}
