@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -6,18 +5,18 @@ public class wolrdMov : MonoBehaviour
 {
 	private void Start()
 	{
-		base.Invoke("CrearObstaculo", 1f);
-		base.Invoke("CrearBonus", this.velocBonus);
+		Invoke("CrearObstaculo", 1f);
+		Invoke("CrearBonus", velocBonus);
 	}
 
 	private void Update()
 	{
 		if (!GameOver.muerte)
 		{
-			base.gameObject.transform.Translate(Vector3.left * this.veloc * Time.deltaTime);
-			Rect uvRect = this.fondo.uvRect;
-			uvRect.x += this.velocFondo * Time.deltaTime;
-			this.fondo.uvRect = uvRect;
+			gameObject.transform.Translate(Vector3.left * veloc * Time.deltaTime);
+			Rect uvRect = fondo.uvRect;
+			uvRect.x += velocFondo * Time.deltaTime;
+			fondo.uvRect = uvRect;
 		}
 	}
 
@@ -25,11 +24,11 @@ public class wolrdMov : MonoBehaviour
 	{
 		if (!GameOver.muerte)
 		{
-			int carril = UnityEngine.Random.Range(0, 5);
+			int carril = Random.Range(0, 5);
 			Debug.Log(carril);
-			Vector3 position = new Vector3(this.posicionador.transform.position.x, this.posiciones[carril].transform.position.y, this.posicionador.transform.position.z);
-			UnityEngine.Object.Instantiate<GameObject>(this.bonus, position, this.bonus.transform.rotation);
-			base.Invoke("CrearBonus", this.velocBonus);
+			Vector3 position = new Vector3(posicionador.transform.position.x, posiciones[carril].transform.position.y, posicionador.transform.position.z);
+			Instantiate(bonus, position, bonus.transform.rotation);
+			Invoke("CrearBonus", velocBonus);
 		}
 	}
 
@@ -39,27 +38,27 @@ public class wolrdMov : MonoBehaviour
 		{
 			int carril = 0;
 			float desplazamientoY = 0f;
-			int obstaculo = UnityEngine.Random.Range(0, this.obstaculos.Length);
-			if (this.obstaculos[obstaculo].name.Equals("ObstacAbajo1"))
+			int obstaculo = Random.Range(0, obstaculos.Length);
+			if (obstaculos[obstaculo].name.Equals("ObstacAbajo1"))
 			{
-				carril = UnityEngine.Random.Range(3, 5);
+				carril = Random.Range(3, 5);
 			}
-			else if (this.obstaculos[obstaculo].name.Equals("Ghostbullet"))
+			else if (obstaculos[obstaculo].name.Equals("Ghostbullet"))
 			{
-				carril = UnityEngine.Random.Range(0, 5);
+				carril = Random.Range(0, 5);
 			}
-			else if (this.obstaculos[obstaculo].name.Equals("gargolin"))
+			else if (obstaculos[obstaculo].name.Equals("gargolin"))
 			{
 				carril = 3;
 				desplazamientoY = -1.2f;
 			}
-			else if (this.obstaculos[obstaculo].name.Equals("gargolinPequeño"))
+			else if (obstaculos[obstaculo].name.Equals("gargolinPequeño"))
 			{
-				carril = UnityEngine.Random.Range(1, 3);
+				carril = Random.Range(1, 3);
 			}
-			Vector3 position = new Vector3(this.posicionador.transform.position.x, this.posiciones[carril].transform.position.y + desplazamientoY, this.posicionador.transform.position.z);
-			UnityEngine.Object.Instantiate<GameObject>(this.obstaculos[obstaculo], position, this.obstaculos[obstaculo].transform.rotation);
-			base.Invoke("CrearObstaculo", this.velocObstac);
+			Vector3 position = new Vector3(posicionador.transform.position.x, posiciones[carril].transform.position.y + desplazamientoY, posicionador.transform.position.z);
+			Instantiate(obstaculos[obstaculo], position, obstaculos[obstaculo].transform.rotation);
+			Invoke("CrearObstaculo", velocObstac);
 		}
 	}
 
