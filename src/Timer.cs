@@ -16,7 +16,7 @@ public class Timer : MonoBehaviour
             // The count is static, so it carries over into later scenes.
             GameOver.time += Time.deltaTime;
 
-            timeText.text = string.Empty + GameOver.time.ToString("f0");
+            timeText.text = GameOver.time.ToString("f0");
         }
     }
 }
